@@ -99,10 +99,11 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// scoreText shows gold, which nothing here changes. Income comes from cM.index.
+    /// scoreText shows gold, the money earned so far: 50 for each coin counted in cM.index.
     /// </summary>
     void Update()
     {
+        gold = cM.index * 50;
         scoreText.text = gold.ToString();
     }
 
