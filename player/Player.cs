@@ -98,9 +98,8 @@ public static class Player
         {
             choices["b"] = ("返回", gM.OnClickBack);
         }
-        else if (gM.chooseButton.GetComponent<ChooseHand>().isReadyToChoose && !gM.cha.isPlaying)
+        else if (gM.chooseButton.GetComponent<ChooseHand>() is ChooseHand hands && hands.isReadyToChoose && !gM.cha.isPlaying)
         {
-            ChooseHand hands = gM.chooseButton.GetComponent<ChooseHand>();
             choices["n"] = (gM.noButtonText.text, () => ClickHand(hands.noHand));
             choices["y"] = (gM.yeButtonText.text, () => ClickHand(hands.yesHand));
             choices["w"] = ("等待", () => RunFrames(360));
@@ -139,13 +138,13 @@ public static class Player
         foreach (GameObject go in Host.scene)
         {
             Text box = go.GetComponent<Text>();
-            if (box == null || box.text == shownTexts.GetValueOrDefault(box))
+            string before = box == null ? null : shownTexts.GetValueOrDefault(box);
+            if (box == null || box.text == before)
             {
                 continue;
             }
-            string before = shownTexts.GetValueOrDefault(box);
             shownTexts[box] = box.text;
-            if (box == lastText && isLineOpen && !string.IsNullOrEmpty(before) && box.text.StartsWith(before))
+            if (box == lastText && !string.IsNullOrEmpty(before) && box.text.StartsWith(before, System.StringComparison.Ordinal))
             {
                 output.Write(box.text.Substring(before.Length));
             }
