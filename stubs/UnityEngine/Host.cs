@@ -23,7 +23,7 @@ namespace UnityEngine
         /// </summary>
         public static GameObject pointer;
         internal static List<Routine> routines = new List<Routine>();
-        static GameObject lastPointer;
+        internal static GameObject lastPointer;
         static bool isClicked;
         static double time;
 

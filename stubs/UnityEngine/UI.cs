@@ -21,6 +21,7 @@ namespace UnityEngine.SceneManagement
             Host.scene.Clear();
             Host.routines.Clear();
             Host.pointer = null;
+            Host.lastPointer = null;
             build();
         }
     }
