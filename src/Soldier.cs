@@ -37,8 +37,6 @@ public class Soldier : Character
         {
             if (isTrue == "True")
             {
-                // Answering "True" to the single question always counts as a miss.
-                isMissed = true;
                 //display answers
                 if (currLine == null)
                 {
@@ -75,6 +73,8 @@ public class Soldier : Character
             }
             else if (isTrue == "False")
             {
+                // Answering "False" to the single question always counts as a miss.
+                isMissed = true;
                 //display answers
                 if (currLine == null)
                 {

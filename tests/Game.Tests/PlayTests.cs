@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 public class PlayTests
 {
-    public static readonly string[][] rightAnswers = { new[] { "w", "n", "w" }, new[] { "n", "n" }, new[] { "n", "y", "y" }, new[] { "n", "y", "y" }, new[] { "n", "n" } };
+    public static readonly string[][] rightAnswers = { new[] { "w", "n", "w" }, new[] { "n", "n" }, new[] { "n", "y", "y" }, new[] { "n", "y", "y" }, new[] { "y", "n" } };
     public static readonly int[] rightCoins = { 4, 2, 2, 2, 2 };
     public static readonly string[] titles = { "第一位客人", "第二位客人", "第三位客人", "第四位客人", "第五位客人", "打烊" };
 
@@ -126,7 +126,7 @@ public class PlayTests
     [InlineData(1, "CoderBox: 呦，这都能给您算出来。行啊。", "CoderBox: 啥都不说了，神婆！", "CoderBox: 婆婆您真是神了，幸亏来找了你，多谢多谢！")]
     [InlineData(2, "MakeupBox: 哦？可我只是一时兴起才进来的···", "MakeupBox: 哇，这太诡异了！", "MakeupBox: 啊，您真是无所不知！")]
     [InlineData(3, "NobelBox: 我今天前来拜访，另有隐情。", "NobelBox: 姐姐如此神通，", "NobelBox: 天意如此善待我，那我也就放心了，谢谢姐姐指教。")]
-    [InlineData(4, "SoldierBox: 哈哈哈哪来的伴侣，", "SoldierBox: 啊？这些您都算计到了？")]
+    [InlineData(4, "SoldierBox: 还有这种效果哇，", "SoldierBox: 啊？这些您都算计到了？")]
     public void EachClientPaysForARightReading(int client, params string[] replies)
     {
         string screen = PlayTo(client, rightAnswers[client]);

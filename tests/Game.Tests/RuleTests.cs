@@ -18,8 +18,7 @@ public class RuleTests
     [Fact]
     public void AFirstMissIsForgivenForLessPay()
     {
-        AssertInOrder(PlayTo(4, "y", "n"), "TitleText: 第五位客人", "SoldierBox: 哦？您是怎么猜到她喜欢坦克的？");
-
+        AssertInOrder(PlayTo(4, "n", "n"), "TitleText: 第五位客人", "SoldierBox: 哦？您是怎么猜到她喜欢坦克的？");
         Assert.Equal(11, Room.cM.index);
     }
 
