@@ -273,7 +273,7 @@ public class Influencer : Character
                 else if (currLine == "C3Y2IF1")
                 {
                     StartCoroutine(ShowConverText("好吧···反正肯定又是新的烂桃花，谢谢奶奶指点。", "END"));
-                    // Paid only on the no-miss branch of a "True" answer.
+                    // A forgiven first miss pays 1 coin.
                     gM.cM.AddCoins(1);
 
                 }
@@ -333,6 +333,7 @@ public class Influencer : Character
                 else if (currLine == "C3N2IF1")
                 {
                     StartCoroutine(ShowConverText("好吧···反正肯定又是新的烂桃花，谢谢奶奶指点。", "END"));
+                    gM.cM.AddCoins(1);
                 }
                 if (!isPlaying)
                 {                                

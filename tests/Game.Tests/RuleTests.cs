@@ -20,6 +20,9 @@ public class RuleTests
     {
         AssertInOrder(PlayTo(4, "n", "n"), "TitleText: 第五位客人", "SoldierBox: 哦？您是怎么猜到她喜欢坦克的？");
         Assert.Equal(11, Room.cM.index);
+
+        AssertInOrder(PlayTo(0, "w", "n", "n"), "InfluencerBox: 好吧···反正肯定又是新的烂桃花");
+        Assert.Equal(1, Room.cM.index);
     }
 
     [Fact]
