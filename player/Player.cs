@@ -109,11 +109,16 @@ public static class Player
     }
 
     /// <summary>
-    /// The pointer goes over the hand, the left button clicks, and the pointer goes away.
+    /// The pointer goes over the hand until it has risen (a second at most), the left button
+    /// clicks, and the pointer goes away.
     /// </summary>
     static void ClickHand(LeftHand hand)
     {
         Host.pointer = hand.gameObject;
+        for (int i = 0; i < 60 && !hand.isReadyToChoose; i++)
+        {
+            RunFrames(1);
+        }
         Host.Click();
         RunFrames(1);
         Host.pointer = null;

@@ -34,6 +34,7 @@ public class ChooseHand : MonoBehaviour
     public void FallHand() 
     { 
         time = 0;
+        isRise = false;
         isReadyToChoose = false;
         isFall = true;
     }

@@ -33,9 +33,9 @@ public class LeftHand : MonoBehaviour
         {
             RiseHand();
         }
-        // The click is checked every frame while hovering. isChosen blocks the hover rise after a
-        // pick.
-        if (Input.GetMouseButtonDown(0))
+        // The click is checked every frame while hovering, and counts only once the hand has risen.
+        // isChosen blocks the hover rise after a pick, and the fall clears isReadyToChoose.
+        if (isReadyToChoose && Input.GetMouseButtonDown(0))
         {
             isChosen = true;
             if (isTrue)
@@ -73,6 +73,7 @@ public class LeftHand : MonoBehaviour
     public void FallHand()
     {
         time = 0;
+        isRise = false;
         isReadyToChoose = false;
         isFall = true;
     }
@@ -93,7 +94,7 @@ public class LeftHand : MonoBehaviour
         }
         if (isFall&&isFall)
         {
-            // Stops below y = 5. The position is not restored here; the hand pair's PrepareHand
+            // Stops below y = -5. The position is not restored here; the hand pair's PrepareHand
             // does that.
             if (transform.position.y < -5)
             {

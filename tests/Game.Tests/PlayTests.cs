@@ -101,20 +101,28 @@ public class PlayTests
         ChooseHand hands = Room.chooseButton.GetComponent<ChooseHand>();
         Assert.True(hands.isReadyToChoose && hands.transform.position.y > 0);
 
+        Host.pointer = hands.yesHand.gameObject;
+        Host.Click();
+        Host.Frame(1 / 60f);
+        Assert.Equal("Null", Room.cha.isTrue);
         Click(hands.yesHand);
         Assert.Equal("True", Room.cha.isTrue);
         RunUntil(() => hands.transform.position.y < -50 && !hands.isFall);
         Assert.Equal(hands.noHand.initialPos, (Vector2)hands.noHand.transform.position);
         Assert.Equal(hands.yesHand.initialPos, (Vector2)hands.yesHand.transform.position);
 
-        RunUntil(() => hands.isReadyToChoose && !Room.cha.isPlaying);
+        RunUntil(() => hands.isRise);
         Click(hands.noHand);
         Assert.Equal("False", Room.cha.isTrue);
+        RunUntil(() => Room.index == 2);
+        Assert.InRange(hands.transform.position.y, -55, -50);
+        RunUntil(() => hands.isReadyToChoose && !Room.cha.isPlaying);
     }
 
     static void Click(LeftHand hand)
     {
         Host.pointer = hand.gameObject;
+        RunUntil(() => hand.isReadyToChoose);
         Host.Click();
         Host.Frame(1 / 60f);
         Host.pointer = null;
