@@ -203,8 +203,8 @@ public static class Player
         gM.BackButton.SetActive(false);
         ChooseHand hands = new GameObject("ChooseButton").AddComponent<ChooseHand>();
         hands.transform.position = new Vector3(0, -60, 0);
-        hands.riseSpeed = 10;
-        hands.fallSpeed = 10;
+        hands.riseSpeed = 600;
+        hands.fallSpeed = 600;
         hands.noHand = NewHand("NoHand", -2, false);
         hands.yesHand = NewHand("YesHand", 2, true);
         gM.chooseButton = hands.gameObject;
@@ -232,7 +232,7 @@ public static class Player
     {
         LeftHand hand = new GameObject(name).AddComponent<LeftHand>();
         hand.transform.position = new Vector3(x, -3, 0);
-        hand.speed = 10;
+        hand.speed = 600;
         hand.isTrue = isTrue;
         return hand;
     }
@@ -248,7 +248,7 @@ public static class Player
         client.moveCha.cha = go;
         client.moveCha.chaSpriteR = go.AddComponent<SpriteRenderer>();
         client.moveCha.initialPos = new Vector2(20, 0);
-        client.moveCha.moveSpeed = 1;
+        client.moveCha.moveSpeed = 60;
         client.moveCha.transitionSpeed = 0.5f;
         client.converBoxGO = new GameObject(typeof(T).Name + "Box");
         client.converseBox = client.converBoxGO.AddComponent<Text>();

@@ -43,7 +43,7 @@ public class ChooseHand : MonoBehaviour
         if (isRise) 
         {
             time += Time.deltaTime;
-            transform.position += Vector3.up * time * riseSpeed;
+            transform.position += Vector3.up * time * riseSpeed * Time.deltaTime;
             if (transform.position.y > 0)
             {
                 isReadyToChoose = true;
@@ -62,7 +62,7 @@ public class ChooseHand : MonoBehaviour
             else 
             {
                 time += Time.deltaTime; 
-                transform.position += Vector3.down * time * fallSpeed;
+                transform.position += Vector3.down * time * fallSpeed * Time.deltaTime;
             }
 
         }

@@ -83,7 +83,7 @@ public class LeftHand : MonoBehaviour
         if (isRise)
         {
             time += Time.deltaTime;
-            transform.position += Vector3.up * time * speed;
+            transform.position += Vector3.up * time * speed * Time.deltaTime;
             // Past y = 1 the rise stops, and time is reset so the fall starts slow.
             if (transform.position.y > 1)
             {
@@ -103,7 +103,7 @@ public class LeftHand : MonoBehaviour
             else
             {
                 time += Time.deltaTime; 
-                transform.position += Vector3.down * time * speed;
+                transform.position += Vector3.down * time * speed * Time.deltaTime;
                 isFall = true;
             }
 

@@ -47,9 +47,9 @@ public class MoveCharacter : MonoBehaviour
                 chaSpriteR.color = chaColor;
             }
             
-            // The step is proportional to elapsed time, so the walk speeds up. At time 0.5 and
-            // moveSpeed 2, each frame moves 1 unit.
-            cha.transform.position += Vector3.left * time * moveSpeed;
+            // The speed is proportional to elapsed time, so the walk speeds up. At time 0.5 and
+            // moveSpeed 2, it moves 1 unit a second.
+            cha.transform.position += Vector3.left * time * moveSpeed * Time.smoothDeltaTime;
 
             // Arrival is x below 1. The dialogue in the customer scripts waits on isReadyToTalk.
             if (cha.transform.position.x < 1f)
@@ -73,7 +73,7 @@ public class MoveCharacter : MonoBehaviour
                 chaSpriteR.color = chaColor;
             }
             
-            cha.transform.position += Vector3.right * time * moveSpeed;
+            cha.transform.position += Vector3.right * time * moveSpeed * Time.deltaTime;
 
             // Once the customer is past x 32 it is deactivated, which also stops its own Update.
             if (cha.transform.position.x > 32)

@@ -86,12 +86,39 @@ public class PlayTests
             alpha = walk.chaSpriteR.color.a;
         }
         Assert.True(walk.isReadyToTalk && x < 1 && alpha == 1);
+        float walkIn = Seconds(1 / 60f).walkIn;
+        Assert.InRange(Seconds(1 / 240f).walkIn, walkIn * 0.95f, walkIn * 1.05f);
 
         PlayTo(1);
         walk = Room.chaList[0].moveCha;
         Assert.False(walk.cha.activeSelf);
         Assert.True(walk.cha.transform.position.x > 32);
         Assert.True(Room.chaList[1].gameObject.activeSelf && Room.chaList[1].moveCha.isReadyToTalk);
+    }
+
+    /// <summary>
+    /// Opens the room and plays it in frames of this length: the seconds the first client takes to
+    /// walk in, the hands to rise for the first question, and then a hand to rise under the pointer.
+    /// </summary>
+    static (float walkIn, float handsRise, float handRise) Seconds(float frameTime)
+    {
+        SceneManager.LoadScene("Room");
+        ChooseHand hands = Room.chooseButton.GetComponent<ChooseHand>();
+        float walkIn = SecondsUntil(frameTime, () => Room.cha.moveCha.isReadyToTalk);
+        SecondsUntil(frameTime, () => hands.isRise);
+        float handsRise = SecondsUntil(frameTime, () => hands.isReadyToChoose);
+        Host.pointer = hands.yesHand.gameObject;
+        return (walkIn, handsRise, SecondsUntil(frameTime, () => hands.yesHand.isReadyToChoose));
+    }
+
+    static float SecondsUntil(float frameTime, System.Func<bool> isDone)
+    {
+        int frames = 0;
+        for (; frames < 60000 && !isDone(); frames++)
+        {
+            Host.Frame(frameTime);
+        }
+        return frames * frameTime;
     }
 
     [Fact]
@@ -117,6 +144,11 @@ public class PlayTests
         RunUntil(() => Room.index == 2);
         Assert.InRange(hands.transform.position.y, -55, -50);
         RunUntil(() => hands.isReadyToChoose && !Room.cha.isPlaying);
+
+        var slow = Seconds(1 / 60f);
+        var fast = Seconds(1 / 240f);
+        Assert.InRange(fast.handsRise, slow.handsRise * 0.95f, slow.handsRise * 1.05f);
+        Assert.InRange(fast.handRise, slow.handRise * 0.95f, slow.handRise * 1.05f);
     }
 
     static void Click(LeftHand hand)
