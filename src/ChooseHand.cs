@@ -31,9 +31,16 @@ public class ChooseHand : MonoBehaviour
         noHand.isChosen = false;
         yesHand.isChosen = false;
     }
+    /// <summary>
+    /// The clients call this every frame while they answer, so the timer restarts only when a fall
+    /// begins.
+    /// </summary>
     public void FallHand() 
     { 
-        time = 0;
+        if (!isFall)
+        {
+            time = 0;
+        }
         isRise = false;
         isReadyToChoose = false;
         isFall = true;
