@@ -92,7 +92,7 @@ public class LeftHand : MonoBehaviour
                 time = 0;
             }
         }
-        if (isFall&&isFall)
+        if (isFall)
         {
             // Stops below y = -5. The position is not restored here; the hand pair's PrepareHand
             // does that.
